@@ -1,0 +1,7 @@
+namespace AMAnalytics
+{
+	/// <summary>
+	/// Callback with no arguments and no return value.
+	/// </summary>
+	public delegate void EmptyEventHandler ();
+}

@@ -1,0 +1,8 @@
+namespace CustomCode
+{
+	/// <summary>
+	/// Callback with no arguments and no return value.
+	/// </summary>
+	public delegate void EmptyEventHandler ();
+
+}
