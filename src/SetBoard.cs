@@ -234,9 +234,9 @@ public class SetBoard : MonoBehaviour {
 		h.GetComponent<SpriteRenderer>().sortingOrder = 64 - order + 1;
 		
 		h.GetComponent<appear>().Apear_delay(del);
-		h.GetComponent<ClickPers>().sb=this;
-		h.GetComponent<ClickPers>().i=i;
-		h.GetComponent<ClickPers>().j=j;
+		h.GetComponent<hod_click>().sb=this;
+		h.GetComponent<hod_click>().i=i;
+		h.GetComponent<hod_click>().j=j;
 		characters[i,j]=h;
 		// The Table is updated at once, even though the sprite appears only after del seconds.
 		tab.row[i,j]=1;
@@ -257,9 +257,9 @@ public class SetBoard : MonoBehaviour {
 		v.GetComponent<SpriteRenderer>().sortingOrder = 64 - order + 1;
 		
 		v.GetComponent<appear>().Apear_delay(del);
-		v.GetComponent<ClickPers>().sb=this;
-		v.GetComponent<ClickPers>().i=i;
-		v.GetComponent<ClickPers>().j=j;
+		v.GetComponent<hod_click>().sb=this;
+		v.GetComponent<hod_click>().i=i;
+		v.GetComponent<hod_click>().j=j;
 		characters[i,j]=v;
 		tab.row[i,j]=2;
 		//play
