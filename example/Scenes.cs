@@ -41,6 +41,8 @@ public static class Scenes
         sound.musicToggle = Add<Toggle>("MusicToggle", panel.gameObject);
         sound.musicToggle.gameObject.AddComponent<Image>();
         sound.musicSlider = Add<Slider>("MusicVolume", panel.gameObject);
+        sound.soundToggle.isOn = sound.musicToggle.isOn = true;
+        sound.soundSlider.value = sound.musicSlider.value = 1f;
         Press("Close", panel.ClosePanel, panel.gameObject);
 
         GameObject canvas = Add<Undestroyable>("CanvasSliders").gameObject;

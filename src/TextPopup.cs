@@ -37,7 +37,8 @@ public class TextPopup : MonoBehaviour
 
 	public void ShowMessage(string message)
     {
-		SetText(message);
+        // Opening shows the inspector text, so the message is set after it.
         panel.OpenPanel(false);
+		SetText(message);
     }
 }
