@@ -94,6 +94,7 @@ namespace Sfs2X
                         break;
                     case "login":
                         MySelf = ReadUser(m["user"]);
+                        RoomList = m["rooms"].AsArray().Select(ReadRoom).ToList();
                         type = SFSEvent.LOGIN;
                         p["user"] = MySelf;
                         break;

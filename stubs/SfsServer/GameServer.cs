@@ -94,8 +94,10 @@ public class GameServer
                 c.id = nextId++;
                 c.name = (string)m["name"];
                 clients.Add(c);
-                c.Send(new JsonObject { ["t"] = "login", ["user"] = User(c) });
-                c.Send(Rooms());
+                JsonObject login = Rooms();
+                login["t"] = "login";
+                login["user"] = User(c);
+                c.Send(login);
                 break;
             case "create":
                 Room created = new Room { name = (string)m["name"], max = (int)m["max"], game = (bool)m["game"] };
