@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Sfs2X;
 using Sfs2X.Core;
@@ -50,21 +51,16 @@ public class Lobby : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Joins a game room that waits for a second player, or makes one.
+	/// Joins a game room that waits for a second player, or makes one, in one request, so that two
+	/// players arriving together meet.
 	/// </summary>
 	void OnLogin(BaseEvent e)
 	{
-		Room room=smartFox.RoomList.Find(r=>r.IsGame&&r.UserCount<r.MaxUsers);
-		if(room!=null)
-		{
-			smartFox.Send(new JoinRoomRequest(room.Name));
-		}else
-		{
-			RoomSettings settings=new RoomSettings(smartFox.MySelf.Name);
-			settings.MaxUsers=2;
-			settings.IsGame=true;
-			smartFox.Send(new CreateRoomRequest(settings,true));
-		}
+		RoomSettings settings=new RoomSettings(smartFox.MySelf.Name);
+		settings.MaxUsers=2;
+		settings.IsGame=true;
+		settings.GroupId="games";
+		smartFox.Send(new QuickJoinOrCreateRoomRequest(null,new List<string>{"games"},settings));
 	}
 
 	/// <summary>

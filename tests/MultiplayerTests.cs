@@ -23,7 +23,7 @@ public class MultiplayerTests : Play
         // The opponent, on a client of its own, joins the room that the game made.
         SmartFox bob = new SmartFox();
         List<string> received = new List<string>();
-        bob.AddEventListener(SFSEvent.LOGIN, e => bob.Send(new JoinRoomRequest(bob.RoomList[0].Name)));
+        bob.AddEventListener(SFSEvent.LOGIN, e => bob.Send(new QuickJoinOrCreateRoomRequest(null, new List<string> { "games" }, new RoomSettings("Bob"))));
         bob.AddEventListener(SFSEvent.PUBLIC_MESSAGE, e => received.Add(((User)e.Params["sender"]).Name + " " + e.Params["message"]));
         bob.AddEventListener(SFSEvent.CONNECTION, e => bob.Send(new LoginRequest("Bob0123456789")));
         bob.Connect("localhost", server.Port);

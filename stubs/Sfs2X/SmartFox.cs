@@ -10,6 +10,7 @@ using System.Text.Json.Nodes;
 using System.Threading;
 using Sfs2X.Core;
 using Sfs2X.Entities;
+using Sfs2X.Entities.Match;
 using Sfs2X.Requests;
 
 namespace Sfs2X
@@ -24,7 +25,6 @@ namespace Sfs2X
         public bool IsConnected { get; private set; }
         public User MySelf { get; private set; }
         public Room LastJoinedRoom { get; private set; }
-        public List<Room> RoomList { get; private set; } = new List<Room>();
 
         public void Connect(string host, int port)
         {
@@ -94,22 +94,14 @@ namespace Sfs2X
                         break;
                     case "login":
                         MySelf = ReadUser(m["user"]);
-                        RoomList = m["rooms"].AsArray().Select(ReadRoom).ToList();
                         type = SFSEvent.LOGIN;
                         p["user"] = MySelf;
-                        break;
-                    case "rooms":
-                        RoomList = m["rooms"].AsArray().Select(ReadRoom).ToList();
                         break;
                     case "join":
                         LastJoinedRoom = ReadRoom(m["room"]);
                         MySelf = LastJoinedRoom.UserList.First(u => u.IsItMe);
                         type = SFSEvent.ROOM_JOIN;
                         p["room"] = LastJoinedRoom;
-                        break;
-                    case "joinError":
-                        type = SFSEvent.ROOM_JOIN_ERROR;
-                        p["errorMessage"] = (string)m["text"];
                         break;
                     case "enter":
                         LastJoinedRoom = ReadRoom(m["room"]);
@@ -164,7 +156,6 @@ namespace Sfs2X.Core
         public const string CONNECTION_LOST = "connectionLost";
         public const string LOGIN = "login";
         public const string ROOM_JOIN = "roomJoin";
-        public const string ROOM_JOIN_ERROR = "roomJoinError";
         public const string USER_ENTER_ROOM = "userEnterRoom";
         public const string PUBLIC_MESSAGE = "publicMessage";
     }
@@ -219,24 +210,24 @@ namespace Sfs2X.Requests
         public JsonObject Message { get; }
     }
 
-    public class JoinRoomRequest : IRequest
-    {
-        public JoinRoomRequest(object id) => Message = new JsonObject { ["t"] = "join", ["room"] = id.ToString() };
-        public JsonObject Message { get; }
-    }
-
     public class RoomSettings
     {
         public RoomSettings(string name) => Name = name;
         public string Name { get; set; }
         public short MaxUsers { get; set; }
         public bool IsGame { get; set; }
+        public string GroupId { get; set; } = "default";
     }
 
-    public class CreateRoomRequest : IRequest
+    /// <summary>Joins a game room of the groups that has a free place, or makes one from settings, in one step.</summary>
+    public class QuickJoinOrCreateRoomRequest : IRequest
     {
-        public CreateRoomRequest(RoomSettings settings, bool autoJoin) =>
-            Message = new JsonObject { ["t"] = "create", ["name"] = settings.Name, ["max"] = (int)settings.MaxUsers, ["game"] = settings.IsGame, ["join"] = autoJoin };
+        public QuickJoinOrCreateRoomRequest(MatchExpression matchExpression, List<string> groupList, RoomSettings settings) =>
+            Message = new JsonObject
+            {
+                ["t"] = "quick", ["groups"] = new JsonArray(groupList.Select(g => (JsonNode)g).ToArray()),
+                ["name"] = settings.Name, ["max"] = (int)settings.MaxUsers, ["game"] = settings.IsGame, ["group"] = settings.GroupId
+            };
         public JsonObject Message { get; }
     }
 
@@ -245,6 +236,12 @@ namespace Sfs2X.Requests
         public PublicMessageRequest(string message) => Message = new JsonObject { ["t"] = "msg", ["text"] = message };
         public JsonObject Message { get; }
     }
+}
+
+namespace Sfs2X.Entities.Match
+{
+    /// <summary>A filter on the rooms to join; null matches any.</summary>
+    public class MatchExpression { }
 }
 
 // Imported by netScript; nothing in them is called.

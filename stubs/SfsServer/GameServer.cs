@@ -1,5 +1,6 @@
-// Stand-in for the SmartFox game server: on loopback, one JSON message a line. It logs users in, puts them into
-// game rooms with player ids 1, 2, ..., and passes a room's public messages to every user in it, the sender too.
+// Stand-in for the SmartFox game server: on loopback, one JSON message a line. It logs users in, puts each
+// into a game room with a free place, or a new one, with player ids 1, 2, ..., and passes a room's public
+// messages to every user in it, the sender too.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,7 +23,7 @@ public class GameServer
 
     private class Room
     {
-        public string name;
+        public string name, group;
         public int max;
         public bool game;
         public readonly List<Client> users = new List<Client>();
@@ -80,7 +81,6 @@ public class GameServer
             {
                 c.room.users.Remove(c);
                 if (c.room.users.Count == 0) rooms.Remove(c.room);
-                SendRooms();
             }
         }
         tcp.Close();
@@ -94,21 +94,17 @@ public class GameServer
                 c.id = nextId++;
                 c.name = (string)m["name"];
                 clients.Add(c);
-                JsonObject login = Rooms();
-                login["t"] = "login";
-                login["user"] = User(c);
-                c.Send(login);
+                c.Send(new JsonObject { ["t"] = "login", ["user"] = User(c) });
                 break;
-            case "create":
-                Room created = new Room { name = (string)m["name"], max = (int)m["max"], game = (bool)m["game"] };
-                rooms.Add(created);
-                if ((bool)m["join"]) Join(c, created);
-                else SendRooms();
-                break;
-            case "join":
-                Room room = rooms.Find(r => r.name == (string)m["room"]);
-                if (room == null || room.users.Count >= room.max) c.Send(new JsonObject { ["t"] = "joinError", ["text"] = "The room is full or gone" });
-                else Join(c, room);
+            case "quick":
+                List<string> groups = m["groups"].AsArray().Select(g => (string)g).ToList();
+                Room room = rooms.Find(r => r.game && groups.Contains(r.group) && r.users.Count < r.max);
+                if (room == null)
+                {
+                    room = new Room { name = (string)m["name"], group = (string)m["group"], max = (int)m["max"], game = (bool)m["game"] };
+                    rooms.Add(room);
+                }
+                Join(c, room);
                 break;
             case "msg":
                 foreach (Client u in c.room?.users ?? new List<Client>()) u.Send(new JsonObject { ["t"] = "msg", ["sender"] = User(c), ["text"] = (string)m["text"] });
@@ -124,15 +120,7 @@ public class GameServer
         c.room = room;
         c.Send(new JsonObject { ["t"] = "join", ["room"] = RoomJson(room) });
         foreach (Client u in room.users.Where(u => u != c)) u.Send(new JsonObject { ["t"] = "enter", ["room"] = RoomJson(room), ["user"] = User(c) });
-        SendRooms();
     }
-
-    private void SendRooms()
-    {
-        foreach (Client u in clients) u.Send(Rooms());
-    }
-
-    private JsonObject Rooms() => new JsonObject { ["t"] = "rooms", ["rooms"] = new JsonArray(rooms.Select(r => (JsonNode)RoomJson(r)).ToArray()) };
 
     private static JsonObject User(Client c) => new JsonObject { ["id"] = c.id, ["name"] = c.name, ["pid"] = c.pid };
 
