@@ -164,11 +164,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         /// <summary>Calls the method after that much game time, unless this is destroyed by then.</summary>
         public void Invoke(string methodName, float time)

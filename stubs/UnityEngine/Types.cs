@@ -92,7 +92,7 @@ namespace UnityEngine
     }
 
     /// <summary>The sound device stand-in: playing writes the clip and its volume to the console.</summary>
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         private float _volume = 1f;
         public AudioClip clip;
