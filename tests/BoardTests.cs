@@ -31,6 +31,13 @@ public class BoardTests : Play
         Assert.True(b.movetext_you.activeSelf);
 
         GameObject jumper = b.characters[0, 7];
+        bool idled = false;
+        for (int frame = 0; frame < 300 && !idled; frame++)
+        {
+            Engine.Frame();
+            idled = char.IsLower(jumper.GetComponent<SpriteRenderer>().sprite.name[0]);
+        }
+        Assert.True(idled);
         Do("tap 0 7");
         Do("tap 2 5");
         Assert.Equal(0, b.tab.row[0, 7]);
