@@ -117,7 +117,7 @@ namespace Sfs2X
                         break;
                 }
                 if (type == null || !listeners.ContainsKey(type)) continue;
-                foreach (EventListenerDelegate listener in listeners[type].ToList()) listener(new BaseEvent(type, p));
+                foreach (EventListenerDelegate listener in listeners[type].ToList()) listener(new BaseEvent(p));
             }
         }
 
@@ -129,7 +129,7 @@ namespace Sfs2X
 
         private Room ReadRoom(JsonNode n)
         {
-            return new Room((string)n["name"], (short)(int)n["max"], (bool)n["game"], n["users"].AsArray().Select(ReadUser).ToList());
+            return new Room((string)n["name"], (short)(int)n["max"], n["users"].AsArray().Select(ReadUser).ToList());
         }
     }
 }
@@ -140,13 +140,8 @@ namespace Sfs2X.Core
 
     public class BaseEvent
     {
-        public BaseEvent(string type, IDictionary<string, object> parameters)
-        {
-            Type = type;
-            Params = parameters;
-        }
+        public BaseEvent(IDictionary<string, object> parameters) => Params = parameters;
 
-        public string Type { get; }
         public IDictionary<string, object> Params { get; }
     }
 
@@ -181,17 +176,15 @@ namespace Sfs2X.Entities
 
     public class Room
     {
-        public Room(string name, short maxUsers, bool isGame, List<User> users)
+        public Room(string name, short maxUsers, List<User> users)
         {
             Name = name;
             MaxUsers = maxUsers;
-            IsGame = isGame;
             UserList = users;
         }
 
         public string Name { get; }
         public short MaxUsers { get; }
-        public bool IsGame { get; }
         public List<User> UserList { get; }
         public int UserCount => UserList.Count;
     }

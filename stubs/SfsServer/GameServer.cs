@@ -125,5 +125,5 @@ public class GameServer
     private static JsonObject User(Client c) => new JsonObject { ["id"] = c.id, ["name"] = c.name, ["pid"] = c.pid };
 
     private static JsonObject RoomJson(Room r) =>
-        new JsonObject { ["name"] = r.name, ["max"] = r.max, ["game"] = r.game, ["users"] = new JsonArray(r.users.Select(u => (JsonNode)User(u)).ToArray()) };
+        new JsonObject { ["name"] = r.name, ["max"] = r.max, ["users"] = new JsonArray(r.users.Select(u => (JsonNode)User(u)).ToArray()) };
 }
