@@ -81,7 +81,7 @@ namespace UnityEngine
         {
             Time.deltaTime = frameTime;
             Time.time += frameTime;
-            List<Component> live = Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.components).ToList();
+            List<Component> live = Active().SelectMany(go => go.components).ToList();
             foreach (Component c in live.Where(c => !c.started && c.awake))
             {
                 c.started = true;
@@ -134,15 +134,15 @@ namespace UnityEngine
         /// <summary>Sends OnApplicationFocus to every active component that has it.</summary>
         public static void Focus(bool focus)
         {
-            foreach (Component c in Objects().Where(go => go.activeInHierarchy).SelectMany(go => go.components).ToList())
+            foreach (Component c in Active().SelectMany(go => go.components).ToList())
                 Send(c, "OnApplicationFocus", focus);
         }
 
         /// <summary>Sends OnMouseDown to the front active object with one whose position lies in the cell.</summary>
         public static bool Tap(int row, int col)
         {
-            Component hit = Objects()
-                .Where(go => go.activeInHierarchy && Cell(go.transform.position) == (row, col))
+            Component hit = Active()
+                .Where(go => Cell(go.transform.position) == (row, col))
                 .SelectMany(go => go.components.Where(c => Message(c.GetType(), "OnMouseDown") != null))
                 .OrderBy(c => c.transform.position.z)
                 .ThenByDescending(c => c.GetComponent<SpriteRenderer>()?.sortingOrder ?? 0)
@@ -159,7 +159,7 @@ namespace UnityEngine
         public static string Screen()
         {
             StringBuilder screen = new StringBuilder();
-            List<GameObject> shown = Objects().Where(go => go.activeInHierarchy).ToList();
+            List<GameObject> shown = Active().ToList();
             foreach (Component c in shown.SelectMany(go => go.components))
             {
                 switch (c)
@@ -207,6 +207,11 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Objects()
         {
             return roots.ToList().SelectMany(Tree);
+        }
+
+        private static IEnumerable<GameObject> Active()
+        {
+            return Objects().Where(go => go.activeInHierarchy);
         }
 
         private static IEnumerable<GameObject> Tree(GameObject go)
