@@ -76,13 +76,7 @@ public static class Program
             default:
                 return "unknown command or no such control on the screen: " + command + "\n";
         }
-        string scene;
-        do
-        {
-            scene = Engine.sceneName;
-            Engine.Frame();
-        }
-        while (scene != Engine.sceneName);
+        while (Engine.Frame()) { }
         return "--- " + Engine.sceneName + "\n" + Engine.Screen();
     }
 }

@@ -55,13 +55,21 @@ public static class Scenes
 
     static void MuteButton(string name, string sliderName, int whatIsIt, GameObject canvas)
     {
-        Button button = Press(name, null, canvas);
+        SoundMusicButtonMac mac = VolumeButton(name, null, whatIsIt, null, canvas);
+        mac.SoundSlider = Add<Slider>(sliderName, canvas);
+        mac.GetComponent<Button>().onClick.AddPersistentListener(mac.ChangeOn);
+        mac.SoundSlider.onValueChanged.AddPersistentListener(mac.ResetTimer);
+    }
+
+    /// <summary>A button whose slider sets the sound volume (whatIsIt 0) or the music volume (1).</summary>
+    static SoundMusicButtonMac VolumeButton(string name, UnityAction onClick, int whatIsIt, Slider slider, GameObject parent = null)
+    {
+        Button button = Press(name, onClick, parent);
         button.gameObject.AddComponent<Image>();
         SoundMusicButtonMac mac = button.gameObject.AddComponent<SoundMusicButtonMac>();
         mac.WhatIsIt = whatIsIt;
-        mac.SoundSlider = Add<Slider>(sliderName, canvas);
-        button.onClick.AddPersistentListener(mac.ChangeOn);
-        mac.SoundSlider.onValueChanged.AddPersistentListener(mac.ResetTimer);
+        mac.SoundSlider = slider;
+        return mac;
     }
 
     static void Dummy()
@@ -109,12 +117,12 @@ public static class Scenes
         netScript net = Add<netScript>("Net");
         net.PauseButton = pause;
         net.PauseText = Label("PauseText", "", pause.gameObject);
-        game.SoundButton = Press("SoundButton", game.ShowSlider).gameObject;
-        game.MusicButton = Press("MusicButton", game.ShowSliderMusic).gameObject;
         game.SoundSlider = Add<Slider>("SoundSlider");
         game.SoundSlider.gameObject.SetActive(false);
         game.MusicSlider = Add<Slider>("MusicSlider");
         game.MusicSlider.gameObject.SetActive(false);
+        game.SoundButton = VolumeButton("SoundButton", game.ShowSlider, 0, game.SoundSlider).gameObject;
+        game.MusicButton = VolumeButton("MusicButton", game.ShowSliderMusic, 1, game.MusicSlider).gameObject;
 
         game.pausePopup = Add<PopupPanel>("PausePopup");
         Label("PauseTitle", "", game.pausePopup.gameObject).gameObject.AddComponent<Localize>().key = "pause";

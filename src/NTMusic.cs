@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The music: plays from Start, and volume applies to the music that plays.
+/// The music: the first to start plays, and volume applies to it; a later copy stays silent.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class NTMusic : MonoBehaviour
@@ -24,6 +24,10 @@ public class NTMusic : MonoBehaviour
 
     void Start()
     {
+        if (playing)
+        {
+            return;
+        }
         playing = this;
         AudioSource source = GetComponent<AudioSource>();
         source.volume = _volume;

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// A dialog: its children show while it is open. onOpenPanel fires as it opens, onPanelOpened once
-/// the opening has run its time, and onPanelClosed when it closes.
+/// A dialog: it shows while it is open, with the children not hidden inside it. onOpenPanel fires as
+/// it opens, onPanelOpened once the opening has run its time, and onPanelClosed when it closes.
 /// </summary>
 public class PopupPanel : MonoBehaviour
 {
@@ -18,7 +18,8 @@ public class PopupPanel : MonoBehaviour
         get { return _isShowing; }
     }
 
-    void Awake()
+    // In Start, once the other components of the dialog have had their Awake.
+    void Start()
     {
         ShowChildren(_isShowing);
     }
@@ -56,9 +57,7 @@ public class PopupPanel : MonoBehaviour
 
     private void ShowChildren(bool show)
     {
-        foreach (Transform child in transform)
-        {
-            child.gameObject.SetActive(show);
-        }
+        // The dialog itself shows and hides, so a child hidden inside it stays hidden.
+        gameObject.SetActive(show);
     }
 }

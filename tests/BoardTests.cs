@@ -85,6 +85,6 @@ public class BoardTests : Play
         Do("tap 0 7");
         Do("tap 1 6");
         Assert.Equal(1, b.tab.row[1, 6]);
-        Assert.False(Find<PopupPanel>("FinishPopup").isShowing);
+        Assert.False(Shown("FinishPopup"));
     }
 }

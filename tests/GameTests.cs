@@ -4,8 +4,6 @@ using Xunit;
 
 public class GameTests : Play
 {
-    static PopupPanel Popup(string name) => GameObject.Find(name).GetComponent<PopupPanel>();
-
     static void ShowWinner(int w) => new GameObject("Constructer").AddComponent<constructer>().ShowWinner(w);
 
     [Fact]
@@ -19,7 +17,7 @@ public class GameTests : Play
         b.tab.row[5, 0] = 1;
         b.BoardMove(5, 0, 6, 0);
         Do("wait 4");
-        Assert.True(Popup("FinishPopup").isShowing);
+        Assert.True(Game.instance.finishPopup.isShowing);
         Assert.Equal("You win!", Text("Result"));
         Assert.Equal("Alice", Text("WolfNameEnd"));
         Assert.Equal("Computer", Text("VampireNameEnd"));
@@ -56,7 +54,7 @@ public class GameTests : Play
     public void TheButtonTheBackKeyAnAdAndFocusOpenThePause()
     {
         Open("Game");
-        PopupPanel pause = Popup("PausePopup");
+        PopupPanel pause = Game.instance.pausePopup;
         foreach (string command in new[] { "press Pause", "back", "ad banner", "ad interstitial", "focus off" })
         {
             Do(command);
@@ -72,7 +70,7 @@ public class GameTests : Play
     public void PauseAndFinishShutEachOtherOut()
     {
         Open("Game");
-        PopupPanel pause = Popup("PausePopup"), finish = Popup("FinishPopup");
+        PopupPanel pause = Game.instance.pausePopup, finish = Game.instance.finishPopup;
         Do("press Pause");
         ShowWinner(1);
         Do("wait 0.5");

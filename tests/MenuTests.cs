@@ -79,7 +79,7 @@ public class MenuTests : Play
         Do("back");
         Do("wait 0.2");
         Assert.Equal("Game", Engine.sceneName);
-        Assert.False(Find<PopupPanel>("PausePopup").isShowing);
+        Assert.False(Shown("PausePopup"));
     }
 
     [Fact]

@@ -53,6 +53,12 @@ public class MultiplayerTests : Play
             return received.Contains("Alice" + BaseProfile.instance.uniqueID + " 7061");
         });
 
+        // The game ends; the finish popup keeps Replay hidden.
+        Board.FinGame();
+        Do("wait 3.5");
+        Assert.True(Game.instance.finishPopup.isShowing);
+        Assert.False(Shown("Replay"));
+
         Main.LoadSceneS("Menu", false);
         Do("wait 0");
         Assert.False(SmartFoxConnection.IsInitialized);

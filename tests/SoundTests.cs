@@ -40,7 +40,9 @@ public class SoundTests : Play
         Main.LoadSceneS("Game", false);
         Do("wait 0");
         Do("press SoundButton");
-        Assert.True(Shown("SoundSlider"));
+        Assert.Equal(0.4f, Find<Slider>("SoundSlider").value, 3);
+        Do("slide SoundSlider 0.3");
+        Assert.Equal(0.3f, NTSound.volume, 3);
         Do("press SoundButton");
         Assert.False(Shown("SoundSlider"));
     }
@@ -50,6 +52,7 @@ public class SoundTests : Play
     {
         Open("Menu");
         GameObject canvas = GameObject.Find("CanvasSliders");
+        AudioSource music = Find<AudioSource>("Music");
         Main.LoadSceneS("Game", false);
         Do("wait 0");
         Assert.Same(canvas, GameObject.Find("CanvasSliders"));
@@ -57,5 +60,7 @@ public class SoundTests : Play
         Do("wait 0");
         Assert.Same(canvas, GameObject.Find("CanvasSliders"));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(Engine.Screen(), "SoundOnOff"));
+        Do("press MusicOnOff");
+        Assert.Equal(0f, music.volume);
     }
 }

@@ -76,8 +76,8 @@ namespace UnityEngine
             for (float t = 0; t < seconds; t += frameTime) Frame();
         }
 
-        /// <summary>One frame: Start, Update, due Invokes, coroutines, then destroys and scene loads.</summary>
-        public static void Frame()
+        /// <summary>One frame: Start, Update, due Invokes, coroutines, then destroys and scene loads; true when a scene loaded.</summary>
+        public static bool Frame()
         {
             Time.deltaTime = frameTime;
             Time.time += frameTime;
@@ -122,7 +122,9 @@ namespace UnityEngine
                 pendingScene = null;
                 DestroyAll(roots.Where(r => !r.keep).ToList());
                 Build(scene);
+                return true;
             }
+            return false;
         }
 
         /// <summary>The back key, pressed for the next frame.</summary>
