@@ -21,13 +21,13 @@ public class PopupPanel : MonoBehaviour
     // In Start, once the other components of the dialog have had their Awake.
     void Start()
     {
-        ShowChildren(_isShowing);
+        Show(_isShowing);
     }
 
     public void OpenPanel(bool immediate)
     {
         _isShowing = true;
-        ShowChildren(true);
+        Show(true);
         onOpenPanel.Invoke();
         if (immediate)
         {
@@ -42,7 +42,7 @@ public class PopupPanel : MonoBehaviour
     public void ClosePanel()
     {
         _isShowing = false;
-        ShowChildren(false);
+        Show(false);
         onPanelClosed.Invoke();
     }
 
@@ -55,7 +55,7 @@ public class PopupPanel : MonoBehaviour
         }
     }
 
-    private void ShowChildren(bool show)
+    private void Show(bool show)
     {
         // The dialog itself shows and hides, so a child hidden inside it stays hidden.
         gameObject.SetActive(show);
