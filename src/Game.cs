@@ -115,8 +115,11 @@ public class Game : Main
         // The popup is configured now, before the delayed ShowFinish opens it.
         LoadFinishData(success);
 
-        // success 0 is a loss, 1 is a win, and any other value is a tie.
-        finishPopup.onPanelOpened.AddListener(() => {
+        // success 0 is a loss, 1 is a win, and any other value is a tie. The listener takes
+        // itself off, so a later finish does not play this result's sound again.
+        UnityAction playSound = null;
+        playSound = () => {
+            finishPopup.onPanelOpened.RemoveListener(playSound);
             if (success == 0)
             {
                 NTSound.GetSound("Lose").PlayOneShot();
@@ -129,7 +132,8 @@ public class Game : Main
             {
                 NTSound.GetSound("Tie").PlayOneShot();
             }
-        });
+        };
+        finishPopup.onPanelOpened.AddListener(playSound);
 
         // Analytics runs only in single player. Any value other than 1, a tie included, is
         // reported as a loss.
@@ -206,8 +210,9 @@ public class Game : Main
 
     void OnApplicationFocus(bool focus)
     {
-        // Unity calls this both when focus is gained and when it is lost.
-        if ( !isPauseInvoked && !isFinishInvoked && !pausePopup.isShowing && !finishPopup.isShowing)
+        // Unity calls this both when focus is gained and when it is lost; only a loss pauses, and
+        // only in single player.
+        if ( !focus && !isMultiplayer && !isPauseInvoked && !isFinishInvoked && !pausePopup.isShowing && !finishPopup.isShowing)
         {
             pausePopup.OpenPanel(true);
         }

@@ -286,8 +286,9 @@ public class SetBoard : MonoBehaviour {
 			if(tab.row[i,j]==1)
 			{
 				wolf_step.PlayOneShot();
+			}else{
+				vamp_step.PlayOneShot();
 			}
-			vamp_step.PlayOneShot();
 			
 			characters[i,j]=null;
 			tab.row[i,j]=0;

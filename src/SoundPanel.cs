@@ -209,14 +209,14 @@ public class SoundPanel : MonoBehaviour
 	}
 
     /// <summary>
-    /// The slider is set after the toggle so that its value wins if the toggle listener has already
-    /// moved the slider.
+    /// The slider is set before the toggle: its listener sets the toggle under the flag, so the
+    /// toggle's restore logic does not replace the current volume with the one from before muting.
     /// </summary>
     public void OnOpenSoundPanel()
     {
-		soundToggle.isOn = NTSound.volume != 0;
 		soundSlider.value = NTSound.volume;
-		musicToggle.isOn = NTMusic.volume != 0;
+		soundToggle.isOn = NTSound.volume != 0;
 		musicSlider.value = NTMusic.volume;
+		musicToggle.isOn = NTMusic.volume != 0;
 	}
 }

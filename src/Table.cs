@@ -282,9 +282,11 @@ public class Table {
 		int[,] afterMove;
 		afterMove = MoveResult (mov, pos);
 		List<GameMove> listOfMoves = FindAllMoves (op_side, afterMove);
+		// With no reply to look at, the move is scored as PriceOfMove1 scores it.
+		if (listOfMoves.Count == 0)
+			return (PriceOfMove1 (side, mov, pos));
 		float minScore = 0.0f;
 		float currentScore = 0.0f;
-		// Indexes [0] without a count check, so it throws when the opponent has no reply.
 		GameMove minMove = listOfMoves [0];
 		for (int i=0; i<listOfMoves.Count; i++) {
 			currentScore = PriceOfMove1 (op_side, listOfMoves [i], afterMove);

@@ -61,7 +61,7 @@ public class netScript : MonoBehaviour
     {
 		// The SmartFox client only dispatches queued events when ProcessEvents is called, so it
 		// runs every frame.
-		if (Main.isMultiplayer)
+		if (Main.isMultiplayer && smartFox != null)
         	smartFox.ProcessEvents();
     }
 }

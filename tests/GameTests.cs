@@ -64,6 +64,8 @@ public class GameTests : Play
             Do("press Resume");
             Assert.False(pause.isShowing);
         }
+        Do("focus on");
+        Assert.False(pause.isShowing);
     }
 
     [Fact]

@@ -38,6 +38,8 @@ public class MultiplayerTests : Play
         Assert.Equal("Bob", Text("WolfName"));
         Assert.False(Game.instance.GetComponent<MyGame>().ReplayButton.gameObject.activeSelf);
         Assert.Equal("Settings", Text("PauseText"));
+        Do("focus off");
+        Assert.False(Game.instance.pausePopup.isShowing);
 
         // The wolf moves first.
         Do("tap 7 0");

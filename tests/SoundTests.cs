@@ -22,6 +22,10 @@ public class SoundTests : Play
         Assert.Contains("music: theme at volume 0.00", Log);
         Do("press Close");
         Assert.False(Shown("SoundToggle"));
+        // Raised elsewhere while muted here: reopening keeps it.
+        Do("slide MusicLevel 0.4");
+        Do("press Settings");
+        Assert.Equal(0.4f, NTMusic.volume, 3);
     }
 
     [Fact]

@@ -68,6 +68,8 @@ public class TableTests
         t.row[5, 5] = t.row[5, 6] = t.row[5, 7] = 1;
         Assert.Equal("7766", t.ReturnComputerMove_normal(2));
         Assert.Equal("7766", t.ReturnComputerMove_hard(2));
+        // The capture leaves the wolves no reply.
+        Assert.Equal(1f, t.PriceOfMove2(2, new Table.GameMove { from_i = 7, from_j = 7, to_i = 6, to_j = 6 }, t.row));
     }
 
     [Fact]
