@@ -517,8 +517,13 @@ public class SetBoard : MonoBehaviour {
 		}
 		
 		
-		// The move string holds four single digits, as in the network message; it must have at
-		// least four characters.
+		// "pass" comes only when neither side can move, after the game has ended.
+		if(move=="pass")
+		{
+			return;
+		}
+		
+		// The move string holds four single digits, as in the network message.
 		int I1=System.Convert.ToInt32 (move[0].ToString());
 		int J1=System.Convert.ToInt32 (move[1].ToString());
 		int I2=System.Convert.ToInt32 (move[2].ToString());

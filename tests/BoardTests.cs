@@ -86,5 +86,20 @@ public class BoardTests : Play
         Do("tap 1 6");
         Assert.Equal(1, b.tab.row[1, 6]);
         Assert.False(Shown("FinishPopup"));
+
+        // The computer fills the board: with neither side able to move, it is not asked again.
+        UnityEngine.Random.InitState(1);
+        Open("Game");
+        b = Board;
+        for (int i = 0; i < 8; i++)
+            for (int j = 0; j < 8; j++)
+                b.tab.row[i, j] = 2;
+        b.tab.row[0, 0] = 1;
+        b.tab.row[0, 1] = b.tab.row[7, 7] = 0;
+        Do("tap 0 0");
+        Do("tap 0 1");
+        Do("wait 6");
+        Assert.Equal(2, b.tab.row[7, 7]);
+        Assert.DoesNotContain("error", Log);
     }
 }
