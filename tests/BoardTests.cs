@@ -87,7 +87,7 @@ public class BoardTests : Play
         Assert.Equal(1, b.tab.row[1, 6]);
         Assert.False(Shown("FinishPopup"));
 
-        // The computer fills the board: with neither side able to move, it is not asked again.
+        // The computer fills the board and is asked once more: it gets "pass" and makes no move.
         UnityEngine.Random.InitState(1);
         Open("Game");
         b = Board;
