@@ -51,7 +51,7 @@ public class Table {
 		return ((!nepodvizno) && (condition1) && (condition2) && (!isNeibour(first_i, first_j, second_i, second_j)));
 	}
 
-	private void ChangdeFlag (int to_flag_i, int to_flag_j, int i, int j) {
+	private void ChangeFlag (int to_flag_i, int to_flag_j, int i, int j) {
 		// Bounds are checked first so that edge cells never index outside the 8x8 array. Only
 		// occupied cells are recoloured, so empty cells stay empty.
 		if (((i > -1) && (i < 8)) && ((j > -1) && (j < 8)) && (row [i, j] != 0) && (isNeibour (to_flag_i, to_flag_j, i, j))) {
@@ -81,15 +81,15 @@ public class Table {
 	}
 
 	private void ChangeAllFlags (int to_i, int to_j) {
-		ChangdeFlag(to_i, to_j, to_i - 1, to_j);
-		ChangdeFlag(to_i, to_j, to_i - 1, to_j - 1);
-		ChangdeFlag(to_i, to_j, to_i - 1, to_j + 1);
-		ChangdeFlag(to_i, to_j, to_i, to_j - 1);
-		ChangdeFlag(to_i, to_j, to_i, to_j + 1);
-		ChangdeFlag(to_i, to_j, to_i, to_j);
-		ChangdeFlag(to_i, to_j, to_i + 1, to_j - 1);
-		ChangdeFlag(to_i, to_j, to_i + 1, to_j + 1);
-		ChangdeFlag(to_i, to_j, to_i + 1, to_j);
+		ChangeFlag(to_i, to_j, to_i - 1, to_j);
+		ChangeFlag(to_i, to_j, to_i - 1, to_j - 1);
+		ChangeFlag(to_i, to_j, to_i - 1, to_j + 1);
+		ChangeFlag(to_i, to_j, to_i, to_j - 1);
+		ChangeFlag(to_i, to_j, to_i, to_j + 1);
+		ChangeFlag(to_i, to_j, to_i, to_j);
+		ChangeFlag(to_i, to_j, to_i + 1, to_j - 1);
+		ChangeFlag(to_i, to_j, to_i + 1, to_j + 1);
+		ChangeFlag(to_i, to_j, to_i + 1, to_j);
 	}
 
 	/// <summary>
@@ -311,12 +311,8 @@ public class Table {
 	}
 
 	private bool isMoveStrong (int side, GameMove g_mov, int[,] pos) {
-		bool flag = false;
 		// More than one piece gained means at least one enemy piece was converted.
-		if (NumberOfSide (side, MoveResult (g_mov, pos)) > NumberOfSide (side, pos) + 1)
-			flag = true;
-
-		return flag;
+		return (NumberOfSide (side, MoveResult (g_mov, pos)) > NumberOfSide (side, pos) + 1);
 	}
 
 	private int SideSpace (int side, int[,] pos) {
