@@ -61,16 +61,16 @@ public class SoundPanel : MonoBehaviour
 
         // OnOpenSoundPanel is added at runtime only if the inspector has not already wired it as a
         // persistent listener. Otherwise it would run twice on each opening.
-        bool success = false;
+        bool isWiredInInspector = false;
         for (int i = 0; i < panel.onOpenPanel.GetPersistentEventCount(); i++)
         {
             if (panel.onOpenPanel.GetPersistentMethodName(i) == "OnOpenSoundPanel")
             {
-                success = true;
+                isWiredInInspector = true;
                 break;
             }
         }
-        if (!success)
+        if (!isWiredInInspector)
         {
             panel.onOpenPanel.AddListener(OnOpenSoundPanel);
         }
