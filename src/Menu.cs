@@ -82,7 +82,7 @@ public class Menu : Main
 
         // PvE ->
 
-        Single.GetComponent<Button>().onClick.AddListener(delegate
+        Single.onClick.AddListener(delegate
             {
                 isMultiplayer = false;
                 LoadSceneS("Difficulty", false);
@@ -91,7 +91,7 @@ public class Menu : Main
 
         // PvP ->
 
-        Multi.GetComponent<Button>().onClick.AddListener(delegate
+        Multi.onClick.AddListener(delegate
             {
                 isMultiplayer = true;
                 LoadSceneS("Lobby", true);
